@@ -1,0 +1,73 @@
+using UnityEngine;
+
+/// <summary>
+/// Single slug, detonated with the fire key after a short delay, then the owner's default weapon
+/// returns.
+/// </summary>
+public class SlugShot : Weapon
+{
+    [SerializeField]
+    private float bulletSpeed = 50f;
+
+    private float minTimeToDetonate = 0.5f;
+
+    private Transform bulletSpawnpoint;
+
+    private Slug slugShot;
+
+    private bool canBeDetonated;
+
+    private float timeCounter;
+
+    private KeyCode playerFiringButton;
+
+    protected override void Start()
+    {
+        base.Start();
+        // The fire key is read once at start, so later changes to the owner's input are not picked
+        // up.
+        playerFiringButton = owner.GetComponent<PlayerShoot>().GetFireInput();
+    }
+
+    private void Update()
+    {
+        // Waits until the minimum delay has passed before listening for the detonation key.
+        if(timeCounter > 0 && canBeDetonated)
+        {
+            timeCounter -= Time.deltaTime;
+        }
+        else
+        {
+            if (Input.GetKeyDown(playerFiringButton))
+            {
+                slugShot.Detonate();
+                owner.ResetWeapon();
+            }
+        }
+    }
+
+    public override void Shoot()
+    {
+        base.Shoot();
+
+        GameObject newSlug = Instantiate(projectile, projectileSpawnPoint.position, projectileSpawnPoint.rotation);
+        slugShot = newSlug.GetComponent<Slug>();
+        slugShot.SlugDestroyed += HandleSlugDestroyed;
+        Rigidbody2D bulletRB = newSlug.GetComponent<Rigidbody2D>();
+
+
+        bulletRB.velocity = -newSlug.transform.up * bulletSpeed * Time.deltaTime;
+        canShoot = false;
+        canBeDetonated = true;
+        timeCounter = minTimeToDetonate;
+    }
+
+    private void HandleSlugDestroyed()
+    {
+        Debug.Log("Slug was destroyed");
+        // Shooting is re-enabled when the slug goes away.
+        canShoot = true;
+        // Unsubscribe from the event
+        slugShot.SlugDestroyed -= HandleSlugDestroyed;
+    }
+}
