@@ -19,6 +19,7 @@ namespace UnityEngine
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         public static string sceneName;
 
+        internal const BindingFlags AnyMember = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static string pendingScene;
         private static readonly List<(MonoBehaviour owner, IEnumerator routine, double wake)> routines = new List<(MonoBehaviour, IEnumerator, double)>();
@@ -33,8 +34,7 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.deltaTime = Time.timeScale / 60f;
-            now += Time.deltaTime;
-            Time.time = (float)now;
+            Time.time = (float)(now += Time.deltaTime);
             foreach (var behaviour in Live<MonoBehaviour>().Where(b => b.enabled && !b.started))
             {
                 behaviour.started = true;
@@ -68,33 +68,23 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The scene, the time, the camera, and a line for each active object that shows something.
+        /// The scene, the time, the camera, and a line for each active object that shows something;
+        /// identical lines once with a count.
         /// </summary>
         public static string Screen()
         {
             var lines = new List<string>();
             foreach (var shown in objects.Where(o => o.activeInHierarchy))
             {
-                var looks = new List<string>();
-                var sprite = shown.GetComponent<SpriteRenderer>();
+                var sprite = shown.GetComponent<SpriteRenderer>()?.sprite;
                 var text = shown.GetComponent<TMP_Text>();
                 var image = shown.GetComponent<Image>();
-                if (sprite != null && sprite.sprite != null)
+                string looks = (sprite != null ? " sprite " + sprite.name : "") + (text != null ? $" text \"{text.text}\" {text.color}" : "")
+                    + (image != null ? " image " + image.color : "");
+                Vector2 at = shown.transform.position;
+                if (looks != "")
                 {
-                    looks.Add("sprite " + sprite.sprite.name);
-                }
-                if (text != null)
-                {
-                    looks.Add($"text \"{text.text}\" {text.color}");
-                }
-                if (image != null)
-                {
-                    looks.Add("image " + image.color);
-                }
-                if (looks.Count > 0)
-                {
-                    Vector2 at = shown.transform.position;
-                    lines.Add($"  {shown.name} at ({at.x:0.0}, {at.y:0.0}): {string.Join(", ", looks)}");
+                    lines.Add($"  {shown.name} at ({at.x:0.0}, {at.y:0.0}):{looks}");
                 }
             }
             var camera = objects.FirstOrDefault(o => o.name == "Main Camera");
@@ -102,21 +92,15 @@ namespace UnityEngine
                 + string.Concat(lines.GroupBy(l => l).Select(g => g.Key + (g.Count() > 1 ? $"  x{g.Count()}" : "") + "\n"));
         }
 
-        internal static List<T> Live<T>()
-        {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
-        }
+        internal static List<T> Live<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 
+        /// <summary>
+        /// Awake, once, then OnEnable, for the components of an object that has become active.
+        /// </summary>
         internal static void Wake(GameObject gameObject)
         {
-            foreach (var component in gameObject.components)
-            {
-                Wake(component);
-            }
-            foreach (var child in gameObject.transform.children.Where(c => c.gameObject.activeInHierarchy).ToList())
-            {
-                Wake(child.gameObject);
-            }
+            gameObject.components.ForEach(Wake);
+            gameObject.transform.children.Where(c => c.gameObject.activeInHierarchy).ToList().ForEach(c => Wake(c.gameObject));
         }
 
         internal static void Wake(Component component)
@@ -135,6 +119,9 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Runs a coroutine to its next yield; a WaitForSeconds holds it for that much scaled time.
+        /// </summary>
         internal static void Run(MonoBehaviour owner, IEnumerator routine)
         {
             try
@@ -179,7 +166,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Copies a whole hierarchy; references into it are pointed at the copy, others shared.
+        /// Copies a whole hierarchy with its public and serialized fields; references into it are
+        /// pointed at the copy, others shared. The copy wakes once it is whole.
         /// </summary>
         internal static GameObject Copy(GameObject original, Vector3 position, Quaternion rotation)
         {
@@ -189,13 +177,10 @@ namespace UnityEngine
             {
                 for (var type = pair.Key.GetType(); type != typeof(Component); type = type.BaseType)
                 {
-                    foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    foreach (var field in type.GetFields(AnyMember).Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField))))
                     {
-                        if (field.IsPublic || field.IsDefined(typeof(SerializeField)))
-                        {
-                            object value = field.GetValue(pair.Key);
-                            field.SetValue(pair.Value, value is Object inside && map.TryGetValue(inside, out var copy) ? copy : value);
-                        }
+                        object value = field.GetValue(pair.Key);
+                        field.SetValue(pair.Value, value is Object inside && map.TryGetValue(inside, out var copy) ? copy : value);
                     }
                 }
             }
@@ -219,32 +204,20 @@ namespace UnityEngine
             {
                 map[component] = copy.Add(component.GetType());
             }
-            foreach (var child in original.transform.children)
-            {
-                Clone(child.gameObject, copy.transform, map);
-            }
+            original.transform.children.ForEach(c => Clone(c.gameObject, copy.transform, map));
             return copy;
         }
 
-        private static void Call(string message)
-        {
-            foreach (var behaviour in Live<MonoBehaviour>().Where(b => b.enabled && b.started))
-            {
-                Send(behaviour, message);
-            }
-        }
+        private static void Call(string message) => Live<MonoBehaviour>().Where(b => b.enabled && b.started).ToList().ForEach(b => Send(b, message));
 
         internal static void Send(GameObject gameObject, string message, object argument)
         {
-            foreach (var behaviour in gameObject.components.OfType<MonoBehaviour>().ToList())
-            {
-                Send(behaviour, message, argument);
-            }
+            gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(b => Send(b, message, argument));
         }
 
         /// <summary>
-        /// Calls the message method by name, private ones included; an exception is printed, as the
-        /// engine logs it, and the frame goes on.
+        /// Calls the message's method by name, private ones included, the most derived first; an
+        /// exception is printed, as the engine logs it, and the frame goes on.
         /// </summary>
         private static void Send(MonoBehaviour behaviour, string message, object argument = null)
         {
@@ -253,7 +226,7 @@ namespace UnityEngine
             {
                 for (var type = key.Item1; method == null && type != null; type = type.BaseType)
                 {
-                    method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                    method = type.GetMethod(message, AnyMember);
                 }
                 methods[key] = method;
             }
@@ -310,16 +283,13 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Resumes a coroutine after that much scaled time.
+    /// Holds a coroutine for that much scaled time.
     /// </summary>
     public class WaitForSeconds
     {
         internal readonly float seconds;
 
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
+        public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
     /// <summary>
@@ -329,10 +299,7 @@ namespace UnityEngine
     {
         public static void Log(object message) => Console.WriteLine(message);
 
-        public static void DrawRay(Vector3 start, Vector3 direction, Color color, float duration)
-        {
-            Console.WriteLine($"DrawRay from {start} along {direction}");
-        }
+        public static void DrawRay(Vector3 start, Vector3 direction, Color color, float duration) => Console.WriteLine($"DrawRay from {start} along {direction}");
     }
 
     /// <summary>

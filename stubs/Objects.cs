@@ -19,35 +19,20 @@ namespace UnityEngine
 
         internal virtual bool IsGone => false;
 
-        public static bool operator ==(Object a, Object b)
-        {
-            return ReferenceEquals(a, b) || (a is null || a.IsGone) && (b is null || b.IsGone);
-        }
+        public static bool operator ==(Object a, Object b) => ReferenceEquals(a, b) || (a is null || a.IsGone) && (b is null || b.IsGone);
 
-        public static bool operator !=(Object a, Object b)
-        {
-            return !(a == b);
-        }
+        public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static implicit operator bool(Object obj)
-        {
-            return obj != null;
-        }
+        public static implicit operator bool(Object obj) => obj != null;
 
-        public override string ToString()
-        {
-            return name;
-        }
+        public override string ToString() => name;
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)(Object)Engine.Copy(original as GameObject, position, rotation);
         }
 
-        public static void Destroy(Object obj)
-        {
-            Engine.Destroy(obj as GameObject);
-        }
+        public static void Destroy(Object obj) => Engine.Destroy(obj as GameObject);
 
         public static T FindObjectOfType<T>() where T : Object
         {
@@ -98,15 +83,9 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string otherTag)
-        {
-            return tag == otherTag;
-        }
+        public bool CompareTag(string otherTag) => tag == otherTag;
 
-        public T GetComponent<T>()
-        {
-            return components.OfType<T>().FirstOrDefault();
-        }
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
         public T AddComponent<T>() where T : Component
         {
@@ -126,10 +105,7 @@ namespace UnityEngine
             return component;
         }
 
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.objects.Where(o => o.activeInHierarchy && o.tag == tag).ToArray();
-        }
+        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(o => o.activeInHierarchy && o.tag == tag).ToArray();
     }
 
     /// <summary>
@@ -145,10 +121,7 @@ namespace UnityEngine
 
         internal override bool IsGone => gameObject.destroyed;
 
-        public T GetComponent<T>()
-        {
-            return gameObject.GetComponent<T>();
-        }
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
     /// <summary>
@@ -195,15 +168,9 @@ namespace UnityEngine
 
         public Transform root => parent == null ? this : parent.root;
 
-        public Transform Find(string childName)
-        {
-            return children.FirstOrDefault(c => c.name == childName);
-        }
+        public Transform Find(string childName) => children.FirstOrDefault(c => c.name == childName);
 
-        public void Rotate(float x, float y, float z)
-        {
-            localAngle += z;
-        }
+        public void Rotate(float x, float y, float z) => localAngle += z;
     }
 
     /// <summary>
@@ -221,10 +188,7 @@ namespace UnityEngine
     {
         internal bool awake, started;
 
-        public void StartCoroutine(IEnumerator routine)
-        {
-            Engine.Run(this, routine);
-        }
+        public void StartCoroutine(IEnumerator routine) => Engine.Run(this, routine);
     }
 
     /// <summary>

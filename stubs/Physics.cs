@@ -18,10 +18,7 @@ namespace UnityEngine
 
         public float rotation { get => transform.Angle; set => transform.Angle = value; }
 
-        public void MovePosition(Vector2 target)
-        {
-            position = target;
-        }
+        public void MovePosition(Vector2 target) => position = target;
     }
 
     /// <summary>
@@ -54,10 +51,7 @@ namespace UnityEngine
     /// </summary>
     public class Collision2D
     {
-        public Collision2D(GameObject other)
-        {
-            gameObject = other;
-        }
+        public Collision2D(GameObject other) => gameObject = other;
 
         public GameObject gameObject { get; }
     }
@@ -76,10 +70,7 @@ namespace UnityEngine
     {
         private static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
-        {
-            return default;
-        }
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => default;
 
         internal static void Step(float step)
         {
