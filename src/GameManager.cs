@@ -72,14 +72,14 @@ public class GameManager : Singelton<GameManager>
     {
         yield return new WaitForSeconds(waitUntilNextRound);
 
-        // The point goes to the id passed by PlayerDeath, which is the dead player's id.
+        // The point goes to the player whose tank still stands, not to the dead one passed by PlayerDeath.
         if(playerId == Player.PlayerType.Player1)
         {
-            player1Score++;
+            player2Score++;
         }
         else
         {
-            player2Score++;
+            player1Score++;
         }
 
         UpdateUiElements();

@@ -37,7 +37,8 @@ public class InGameMenuController : MonoBehaviour
 
     public void ExitGame()
     {
-        // Scene loads do not reset Time.timeScale, so leaving while paused keeps it at zero.
+        // Scene loads do not reset Time.timeScale, so it is restored before leaving the pause.
+        Time.timeScale = 1;
         SceneManager.LoadScene("Menu");
     }
 }
