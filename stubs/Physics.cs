@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's 2D physics, kept plain: bodies move by their velocity, colliders
-// are axis-aligned boxes, and a solid contact reflects a moving body off the other.
+// are axis-aligned boxes, and a solid contact reflects a moving body off a collider with no body.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -128,12 +128,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Reflects the body of a along the axis of least overlap, if it moves towards b.
+        /// Reflects the body of a off b, a collider with no body, along the axis of least overlap, if
+        /// it moves towards b.
         /// </summary>
         private static void Bounce(Collider2D a, Collider2D b)
         {
             var body = a.Body;
-            if (body == null)
+            if (body == null || b.Body != null)
             {
                 return;
             }
