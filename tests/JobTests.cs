@@ -39,6 +39,9 @@ public class JobTests
         return (players[0], players[1]);
     }
 
+    /// <summary>
+    /// Mounts the weapon that the scene's pickup of that name carries, and starts it.
+    /// </summary>
     private static Player Arm(Player player, string weapon)
     {
         var items = (WeaponItem[])typeof(ItemSpawnManager).GetField("weaponItems", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ItemSpawnManager.Instance);
