@@ -42,8 +42,10 @@ public static class Scenes
     /// </summary>
     private static void BuildTest()
     {
-        var fragment = Projectile<NukeFragment>("NukeFragment", .1f);
-        Set(fragment.GetComponent<NukeFragment>(), "sprite", Show(Make("FragmentSprite", fragment.transform), "Fragment").gameObject);
+        var fragment = Prefab("NukeFragment");
+        fragment.AddComponent<Rigidbody2D>();
+        Box(fragment, .1f, .1f, false);
+        Set(fragment.AddComponent<NukeFragment>(), "sprite", Show(Make("FragmentSprite", fragment.transform), "Fragment").gameObject);
         var canon = MakeWeapon<Canon>("Canon", Projectile<Bullet>("Bullet", .2f));
         var minigun = MakeWeapon<Minigun>("Minigun", Projectile<MiniBullet>("MiniBullet", .1f), Weapon.FireType.RapidFire);
         var nuke = MakeWeapon<Nuke>("Nuke", Projectile<NukeMissile>("NukeMissile", .3f, "fragmentPrefab", fragment));
@@ -116,10 +118,7 @@ public static class Scenes
         prefab.AddComponent<Rigidbody2D>();
         Box(prefab, size, size, false);
         Set(prefab.AddComponent<T>(), fields);
-        if (name != "NukeFragment")
-        {
-            Show(prefab, name);
-        }
+        Show(prefab, name);
         return prefab;
     }
 

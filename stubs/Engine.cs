@@ -34,7 +34,7 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.deltaTime = Time.timeScale / 60f;
-            Time.time = (float)(now += Time.deltaTime);
+            now += Time.deltaTime;
             foreach (var behaviour in Live<MonoBehaviour>().Where(b => b.enabled && !b.started))
             {
                 behaviour.started = true;
@@ -246,7 +246,7 @@ namespace UnityEngine
     /// </summary>
     public static class Time
     {
-        public static float deltaTime, time, timeScale = 1, fixedDeltaTime = 0.02f;
+        public static float deltaTime, timeScale = 1, fixedDeltaTime = 0.02f;
     }
 
     /// <summary>
