@@ -46,10 +46,12 @@ public static class Scenes
         fragment.AddComponent<Rigidbody2D>();
         Box(fragment, .1f, .1f, false);
         Set(fragment.AddComponent<NukeFragment>(), "sprite", Show(Make("FragmentSprite", fragment.transform), "Fragment").gameObject);
-        var canon = MakeWeapon<Canon>("Canon", Projectile<Bullet>("Bullet", .2f));
-        var minigun = MakeWeapon<Minigun>("Minigun", Projectile<MiniBullet>("MiniBullet", .1f), Weapon.FireType.RapidFire);
-        var nuke = MakeWeapon<Nuke>("Nuke", Projectile<NukeMissile>("NukeMissile", .3f, "fragmentPrefab", fragment));
-        var slugShot = MakeWeapon<SlugShot>("SlugShot", Projectile<Slug>("Slug", .25f, "fragmentPrefab", fragment));
+        // Shot speeds are a fifth of the scripts' defaults, to suit this small map: at 50 units a
+        // second a shot would cross it in a quarter of a second and pass walls between fixed steps.
+        var canon = MakeWeapon<Canon>("Canon", Projectile<Bullet>("Bullet", .2f), "bulletSpeed", 10f);
+        var minigun = MakeWeapon<Minigun>("Minigun", Projectile<MiniBullet>("MiniBullet", .1f), "bulletSpeed", 10f, "fireType", Weapon.FireType.RapidFire);
+        var nuke = MakeWeapon<Nuke>("Nuke", Projectile<NukeMissile>("NukeMissile", .3f, "fragmentPrefab", fragment), "bulletSpeed", 8f);
+        var slugShot = MakeWeapon<SlugShot>("SlugShot", Projectile<Slug>("Slug", .25f, "fragmentPrefab", fragment), "bulletSpeed", 10f);
         var laser = MakeWeapon<Laser>("Laser", null);
 
         var player = Prefab("Player");
@@ -124,13 +126,15 @@ public static class Scenes
 
     /// <summary>
     /// A weapon with one sprite for each player and a spawn point in front of the barrel, clear of
-    /// its tank; the tank's front is its local down.
+    /// its tank, and the fields given; the tank's front is its local down.
     /// </summary>
-    private static GameObject MakeWeapon<T>(string name, GameObject projectile, Weapon.FireType fireType = Weapon.FireType.SingleShot) where T : Weapon
+    private static GameObject MakeWeapon<T>(string name, GameObject projectile, params object[] fields) where T : Weapon
     {
         var weapon = Prefab(name);
-        Set(weapon.AddComponent<T>(), "sprite", weapon.AddComponent<SpriteRenderer>(), "sprites", new[] { Art(name + "Blue"), Art(name + "Red") },
-            "projectile", projectile, "projectileSpawnPoint", Make("projectileSpawnPoint", weapon.transform, 0, -.7f).transform, "fireType", fireType);
+        var script = weapon.AddComponent<T>();
+        Set(script, "sprite", weapon.AddComponent<SpriteRenderer>(), "sprites", new[] { Art(name + "Blue"), Art(name + "Red") },
+            "projectile", projectile, "projectileSpawnPoint", Make("projectileSpawnPoint", weapon.transform, 0, -.7f).transform);
+        Set(script, fields);
         return weapon;
     }
 

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Shakes the camera around its position at the moment the shake starts, once for each explosion
-/// event it is subscribed to.
+/// Shakes the camera around its position at the moment the shake starts, and puts it back there,
+/// once for each explosion event it is subscribed to.
 /// </summary>
 public class CameraController : MonoBehaviour
 {
@@ -39,6 +39,7 @@ public class CameraController : MonoBehaviour
             yield return new WaitForSeconds(shakeTime);
             transform.position = shakePosition;
         }
+        transform.position = currentPosition;
     }
 
     private void OnExplosion()

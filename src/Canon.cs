@@ -26,9 +26,8 @@ public class Canon : Weapon
         GameObject newBullet = Instantiate(projectile, projectileSpawnPoint.position, projectileSpawnPoint.rotation);
         bullet = newBullet.GetComponent<Bullet>();
         bullet.BulletDestroyed += HandleBulletDestroyed;
-        // Multiplying by the frame time makes muzzle speed depend on frame rate, e.g. 50 × 0.016 ≈
-        // 0.8 at 60 fps.
-        newBullet.GetComponent<Rigidbody2D>().velocity = -newBullet.transform.up * bulletSpeed * Time.deltaTime;
+        // Velocity is set once, so it is bulletSpeed itself, not scaled by the frame time.
+        newBullet.GetComponent<Rigidbody2D>().velocity = -newBullet.transform.up * bulletSpeed;
         // Cleared until the bullet's BulletDestroyed event re-enables firing.
         canShoot = false;
     }

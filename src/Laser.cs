@@ -28,10 +28,9 @@ public class Laser : Weapon
     {
         for (int i = 0; i < 3; i++)
         {
-            // The second argument is a direction; adding the spawn position makes the ray depend
-            // on where the weapon stands.
-            RaycastHit2D hit = Physics2D.Raycast(projectileSpawnPoint.position, (Vector2)projectileSpawnPoint.position + new Vector2(5, 5));
-            Debug.DrawRay(projectileSpawnPoint.position, (Vector2)projectileSpawnPoint.position * 3, Color.green, 1000f);
+            // The rays point where the barrel aims, the weapon's local down.
+            RaycastHit2D hit = Physics2D.Raycast(projectileSpawnPoint.position, -projectileSpawnPoint.up);
+            Debug.DrawRay(projectileSpawnPoint.position, -projectileSpawnPoint.up * 3, Color.green, 1000f);
         }
     }
 }

@@ -63,10 +63,10 @@ public class Minigun : Weapon
         bullet.BulletDestroyed += HandleBulletDestroyed;
         Rigidbody2D bulletRB = newBullet.GetComponent<Rigidbody2D>();
 
-        // The spread offset is random per shot; for example, an x of 0.5 with speed 50 and frame
-        // time 0.02 adds 0.5 sideways.
+        // The spread offset is random per shot and bends the forward direction before both are
+        // scaled by bulletSpeed.
         Vector3 offset = new Vector3(Random.Range(-xOffset, xOffset), Random.Range(-yOffset, yOffset));
-        bulletRB.velocity = -newBullet.transform.up + offset * bulletSpeed * Time.deltaTime;
+        bulletRB.velocity = (-newBullet.transform.up + offset) * bulletSpeed;
         canShoot = false;
         ammo--;
         // Cooldown restarts at the configured interval after each shot.

@@ -38,8 +38,8 @@ public class Nuke : Weapon
         {
             if (Input.GetKeyDown(playerFiringButton))
             {
+                // Detonating destroys the missile, whose handler below hands the Canon back.
                 nuke.Detonate();
-                owner.ResetWeapon();
             }
         }
     }
@@ -58,7 +58,7 @@ public class Nuke : Weapon
         Rigidbody2D bulletRB = newSlug.GetComponent<Rigidbody2D>();
 
 
-        bulletRB.velocity = -newSlug.transform.up * bulletSpeed * Time.deltaTime;
+        bulletRB.velocity = -newSlug.transform.up * bulletSpeed;
         canShoot = false;
         canBeDetonated = true;
         timeCounter = minTimeToDetonate;
@@ -67,8 +67,12 @@ public class Nuke : Weapon
     private void HandleSlugDestroyed()
     {
         Debug.Log("Nuke was destroyed");
-        // Shooting is re-enabled when the missile goes away.
-        canShoot = true;
+        // The missile is spent however it went, so a Nuke still mounted hands the Canon back and
+        // no key reaches the spent missile.
+        if (this)
+        {
+            owner.ResetWeapon();
+        }
         // Unsubscribe from the event
         nuke.NukeDestroyed -= HandleSlugDestroyed;
     }

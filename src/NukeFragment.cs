@@ -50,7 +50,8 @@ public class NukeFragment : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if(other.gameObject.CompareTag("Wall"))
+        // A fragment already frozen by an overlapping wall trigger keeps the velocity saved first.
+        if(other.gameObject.CompareTag("Wall") && rigid.velocity != Vector2.zero)
         {
             savedVelocity = rigid.velocity;
             // Only linear velocity is zeroed during the freeze; angular velocity keeps running and

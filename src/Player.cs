@@ -21,6 +21,7 @@ public class Player : MonoBehaviour
     [SerializeField] private int playerId;
     [SerializeField] private GameObject startingWeapon;
     private GameObject currentWeapon;
+    private bool isKilled;
 
 
     public PlayerType PlayerID { get; set; }
@@ -56,6 +57,12 @@ public class Player : MonoBehaviour
     //Player Death
     public void KillPlayer()
     {
+        // A tank dies once, however many shots touch it before Destroy takes effect.
+        if (isKilled)
+        {
+            return;
+        }
+        isKilled = true;
         Debug.Log("Player killed");
         transform.GetComponent<PlayerMovement>().DisablePlayerMovement();
         // Events fire before Destroy so listeners still see a living object; PlayerDeath triggers

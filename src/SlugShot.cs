@@ -38,10 +38,11 @@ public class SlugShot : Weapon
         }
         else
         {
-            if (Input.GetKeyDown(playerFiringButton))
+            // Before the first shot there is no slug to detonate.
+            if (Input.GetKeyDown(playerFiringButton) && slugShot)
             {
+                // Detonating destroys the slug, whose handler below hands the Canon back.
                 slugShot.Detonate();
-                owner.ResetWeapon();
             }
         }
     }
@@ -56,7 +57,7 @@ public class SlugShot : Weapon
         Rigidbody2D bulletRB = newSlug.GetComponent<Rigidbody2D>();
 
 
-        bulletRB.velocity = -newSlug.transform.up * bulletSpeed * Time.deltaTime;
+        bulletRB.velocity = -newSlug.transform.up * bulletSpeed;
         canShoot = false;
         canBeDetonated = true;
         timeCounter = minTimeToDetonate;
@@ -65,8 +66,12 @@ public class SlugShot : Weapon
     private void HandleSlugDestroyed()
     {
         Debug.Log("Slug was destroyed");
-        // Shooting is re-enabled when the slug goes away.
-        canShoot = true;
+        // The slug is spent however it went, so a SlugShot still mounted hands the Canon back and no
+        // key reaches the spent slug.
+        if (this)
+        {
+            owner.ResetWeapon();
+        }
         // Unsubscribe from the event
         slugShot.SlugDestroyed -= HandleSlugDestroyed;
     }

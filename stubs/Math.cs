@@ -3,6 +3,7 @@ using System;
 
 namespace UnityEngine
 {
+#pragma warning disable 660, 661
     /// <summary>
     /// A point or direction in the plane.
     /// </summary>
@@ -23,6 +24,10 @@ namespace UnityEngine
         public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
 
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
+
+        public static bool operator ==(Vector2 a, Vector2 b) => a.x == b.x && a.y == b.y;
+
+        public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y);
 

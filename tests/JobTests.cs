@@ -29,7 +29,7 @@ public class JobTests
     /// The Test scene once both tanks and their Canons have started, the tanks placed as given:
     /// by default outside the walls, where no pickup or wall reaches them.
     /// </summary>
-    private static (Player, Player) Round(float x1 = 0, float y1 = 20, float x2 = 20, float y2 = 20)
+    private static (Player, Player) Round(float x1 = 0, float y1 = 20, float x2 = 40, float y2 = 20)
     {
         Load("Test");
         Program.Step("0.05");
@@ -51,6 +51,11 @@ public class JobTests
     }
 
     private static int Count<T>() where T : Object => Object.FindObjectsOfType<T>().Length;
+
+    /// <summary>
+    /// How fast the one shot of that kind moves down: its weapon's bulletSpeed, as the scene sets it.
+    /// </summary>
+    private static float DownSpeed<T>() where T : Component => -Assert.Single(Object.FindObjectsOfType<T>()).GetComponent<Rigidbody2D>().velocity.y;
 
     private static string Score(int player) => Object.FindObjectsOfType<TMP_Text>().First(t => t.name == $"Player{player}Score").text;
 
@@ -124,7 +129,7 @@ public class JobTests
     {
         var (p1, _) = Round(-4, 0);
         Program.Step("F");
-        Assert.Equal(1, Count<Bullet>());
+        Assert.Equal(10, DownSpeed<Bullet>());
         Program.Step("4");
         Assert.False(p1);
         Assert.Equal(0, Count<Bullet>());
@@ -188,11 +193,13 @@ public class JobTests
     [Fact]
     public void MinigunFiresWhileHeldFortyKillingShotsThenTheCanonReturns()
     {
-        var (p1, p2) = Round();
+        // High above the map, so no shot comes back off a wall within its 12 s.
+        var (p1, p2) = Round(0, 200);
         Arm(p1, "Minigun");
         Program.Step("F 1");
         var shots = Object.FindObjectsOfType<MiniBullet>();
         Assert.InRange(shots.Length, 5, 6);
+        Assert.All(shots, shot => Assert.InRange(shot.GetComponent<Rigidbody2D>().velocity.y, -15, -5));
         Assert.NotEqual(shots[0].GetComponent<Rigidbody2D>().velocity, shots[1].GetComponent<Rigidbody2D>().velocity);
         Program.Step("F 9");
         Assert.Equal(40, Count<MiniBullet>());
@@ -210,6 +217,7 @@ public class JobTests
     {
         var p1 = Arm(Round().Item1, "Nuke");
         Program.Step("F");
+        Assert.Equal(8, DownSpeed<NukeMissile>());
         Program.Step("F 0.3");
         Assert.Equal((1, 0), (Count<NukeMissile>(), Count<NukeFragment>()));
         Program.Step("0.3");
@@ -221,7 +229,8 @@ public class JobTests
     [Fact]
     public void UntouchedNukeBurstsByItselfAfterFourSecondsAndShakesTheCamera()
     {
-        var p1 = Arm(Round().Item1, "Nuke");
+        // High above the map, so the missile does not come back off a wall into its own tank.
+        var p1 = Arm(Round(0, 200).Item1, "Nuke");
         var camera = Object.FindObjectOfType<CameraController>().transform;
         Program.Step("F 3.9");
         Assert.Equal((1, 0f), (Count<NukeMissile>(), camera.position.x));
@@ -229,17 +238,28 @@ public class JobTests
         Assert.Equal((0, 100), (Count<NukeMissile>(), Count<NukeFragment>()));
         Assert.True(p1);
         Assert.NotEqual(0, camera.position.x);
+        Assert.IsType<Canon>(p1.CurrentWeaponScript);
+        Program.Step("F");
+        Assert.Equal((0, 100), (Count<NukeMissile>(), Count<NukeFragment>()));
     }
 
     [Fact]
     public void SlugShotBurstsIntoFiveFragmentsOnTheFireKeyThenTheCanonReturns()
     {
-        var p1 = Arm(Round().Item1, "SlugShot");
+        var p1 = Arm(Round(0, 200).Item1, "SlugShot");
         Program.Step("F");
+        Assert.Equal(10, DownSpeed<Slug>());
         Program.Step("0.6");
         Program.Step("F");
         Assert.Equal((0, 5), (Count<Slug>(), Count<NukeFragment>()));
         Assert.IsType<Canon>(p1.CurrentWeaponScript);
+        // A slug that bursts by itself hands the Canon back too, and the fire key then reaches no
+        // spent slug.
+        Arm(p1, "SlugShot");
+        Program.Step("F 4.1");
+        Assert.IsType<Canon>(p1.CurrentWeaponScript);
+        Program.Step("F");
+        Assert.Equal((0, 10), (Count<Slug>(), Count<NukeFragment>()));
     }
 
     [Fact]
@@ -254,6 +274,7 @@ public class JobTests
         var fragments = Object.FindObjectsOfType<NukeFragment>();
         var sprite = fragments[0].transform.Find("FragmentSprite");
         fragments[1].transform.position = p2.transform.position;
+        fragments[3].transform.position = p2.transform.position;
         var body = fragments[2].GetComponent<Rigidbody2D>();
         fragments[2].transform.position = new Vector3(-5, -1.5f);
         body.velocity = new Vector2(0, -1);
@@ -267,6 +288,8 @@ public class JobTests
         // 10 s of scaled time, with the round end's 2.5 s of slow motion.
         Program.Step("12");
         Assert.Equal(0, Count<NukeFragment>());
+        // Two fragments killed player 2 in one step: one point.
+        Assert.Equal(("1", "0"), (Score(1), Score(2)));
     }
 
     [Fact]
@@ -287,7 +310,8 @@ public class JobTests
         var (p1, _) = Round();
         var camera = Object.FindObjectOfType<CameraController>().transform;
         p1.KillPlayer();
-        Program.Step("0.2");
+        // Mid-shake: its ten offsets come a frame apart.
+        Program.Step("0.1");
         Assert.NotEqual(0, camera.position.x);
     }
 
