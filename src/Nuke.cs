@@ -52,19 +52,19 @@ public class Nuke : Weapon
         // missile.
         playerFiringButton = owner.GetComponent<PlayerShoot>().GetFireInput();
 
-        GameObject newSlug = Instantiate(projectile, projectileSpawnPoint.position, projectileSpawnPoint.rotation);
-        nuke = newSlug.GetComponent<NukeMissile>();
-        nuke.NukeDestroyed += HandleSlugDestroyed;
-        Rigidbody2D bulletRB = newSlug.GetComponent<Rigidbody2D>();
+        GameObject newMissile = Instantiate(projectile, projectileSpawnPoint.position, projectileSpawnPoint.rotation);
+        nuke = newMissile.GetComponent<NukeMissile>();
+        nuke.NukeDestroyed += HandleNukeDestroyed;
+        Rigidbody2D bulletRB = newMissile.GetComponent<Rigidbody2D>();
 
 
-        bulletRB.velocity = -newSlug.transform.up * bulletSpeed;
+        bulletRB.velocity = -newMissile.transform.up * bulletSpeed;
         canShoot = false;
         canBeDetonated = true;
         timeCounter = minTimeToDetonate;
     }
 
-    private void HandleSlugDestroyed()
+    private void HandleNukeDestroyed()
     {
         Debug.Log("Nuke was destroyed");
         // The missile is spent however it went, so a Nuke still mounted hands the Canon back and
@@ -74,6 +74,6 @@ public class Nuke : Weapon
             owner.ResetWeapon();
         }
         // Unsubscribe from the event
-        nuke.NukeDestroyed -= HandleSlugDestroyed;
+        nuke.NukeDestroyed -= HandleNukeDestroyed;
     }
 }

@@ -13,7 +13,7 @@ public class SlugShot : Weapon
 
     private Transform bulletSpawnpoint;
 
-    private Slug slugShot;
+    private Slug slug;
 
     private bool canBeDetonated;
 
@@ -39,10 +39,10 @@ public class SlugShot : Weapon
         else
         {
             // Before the first shot there is no slug to detonate.
-            if (Input.GetKeyDown(playerFiringButton) && slugShot)
+            if (Input.GetKeyDown(playerFiringButton) && slug)
             {
                 // Detonating destroys the slug, whose handler below hands the Canon back.
-                slugShot.Detonate();
+                slug.Detonate();
             }
         }
     }
@@ -52,8 +52,8 @@ public class SlugShot : Weapon
         base.Shoot();
 
         GameObject newSlug = Instantiate(projectile, projectileSpawnPoint.position, projectileSpawnPoint.rotation);
-        slugShot = newSlug.GetComponent<Slug>();
-        slugShot.SlugDestroyed += HandleSlugDestroyed;
+        slug = newSlug.GetComponent<Slug>();
+        slug.SlugDestroyed += HandleSlugDestroyed;
         Rigidbody2D bulletRB = newSlug.GetComponent<Rigidbody2D>();
 
 
@@ -73,6 +73,6 @@ public class SlugShot : Weapon
             owner.ResetWeapon();
         }
         // Unsubscribe from the event
-        slugShot.SlugDestroyed -= HandleSlugDestroyed;
+        slug.SlugDestroyed -= HandleSlugDestroyed;
     }
 }
