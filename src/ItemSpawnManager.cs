@@ -30,8 +30,8 @@ public class ItemSpawnManager : Singelton<ItemSpawnManager>
         // Int Random.Range excludes the maximum, so every array index is reachable; an empty array
         // throws here.
         WeaponItem weaponItem = weaponItems[Random.Range(0, weaponItems.Length)];
-        GameObject gameobject = Instantiate(itemPrefab, spawnPoint.position, Quaternion.identity);
-        Item item = gameobject.GetComponent<Item>();
+        GameObject newItem = Instantiate(itemPrefab, spawnPoint.position, Quaternion.identity);
+        Item item = newItem.GetComponent<Item>();
         item.ReadItemData(weaponItem);
     }
 

@@ -50,10 +50,10 @@ public class NukeMissile : MonoBehaviour
         DestroyBullet();
         for (int i = 0; i < fragCount; i++)
         {
-            var bullet = Instantiate(fragmentPrefab, transform.position, transform.rotation);
+            var fragment = Instantiate(fragmentPrefab, transform.position, transform.rotation);
             // onUnitSphere has a z part that 2D ignores, so fragment speeds range from zero to
             // fragSpeed.
-            bullet.GetComponent<Rigidbody2D>().velocity = Random.onUnitSphere * fragSpeed;
+            fragment.GetComponent<Rigidbody2D>().velocity = Random.onUnitSphere * fragSpeed;
         }
     }
 

@@ -48,10 +48,10 @@ public class Player : MonoBehaviour
     }
 
     //Player Info
-    public void SetPlayerInfo(int playerType)
+    public void SetPlayerInfo(int playerNumber)
     {
-        PlayerID = (PlayerType)playerType;
-        chassie.sprite = chassieSprites[playerType - 1];
+        PlayerID = (PlayerType)playerNumber;
+        chassie.sprite = chassieSprites[playerNumber - 1];
     }
 
     //Player Death

@@ -45,10 +45,10 @@ public class Slug : MonoBehaviour
         DestroyBullet();
         for(int i = 0; i < fragCount; i++)
         {
-            var bullet = Instantiate(fragmentPrefab, transform.position, transform.rotation);
+            var fragment = Instantiate(fragmentPrefab, transform.position, transform.rotation);
             // Dropping the z part of the random direction gives each fragment a speed between zero
             // and fragSpeed.
-            bullet.GetComponent<Rigidbody2D>().velocity = Random.onUnitSphere * fragSpeed;
+            fragment.GetComponent<Rigidbody2D>().velocity = Random.onUnitSphere * fragSpeed;
         }
     }
 
