@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Casts rays from the spawn point and draws them for debugging; bounceCount is not read.
+/// Casts bounceCount rays from the spawn point and draws them for debugging.
 /// </summary>
 public class Laser : Weapon
 {
@@ -26,7 +26,7 @@ public class Laser : Weapon
 
     private void GenerateLaser()
     {
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < bounceCount; i++)
         {
             // The rays point where the barrel aims, the weapon's local down.
             RaycastHit2D hit = Physics2D.Raycast(projectileSpawnPoint.position, -projectileSpawnPoint.up);
