@@ -38,8 +38,7 @@ public class SlugShot : Weapon
         }
         else
         {
-            // Before the first shot there is no slug to detonate.
-            if (Input.GetKeyDown(playerFiringButton) && slug)
+            if (Input.GetKeyDown(playerFiringButton))
             {
                 // Detonating destroys the slug, whose handler below hands the Canon back.
                 slug.Detonate();
